@@ -67,6 +67,10 @@ public class GameControllerlevel1 : MonoBehaviour {
 
 
 		EnemiesKillsText.text = Constants.NoOfEnemiesDestroyed.ToString () + "/" + Constants.TargetNoOfLevelEnemies.ToString ();
+
+		// The time limit runs down while the level is played.
+		if(!Constants.IsLevelCompleted)
+			Constants.targetTime -= Time.deltaTime;
 		
 		
 		if(Constants.PlayerHealth < (Constants.playerTotalHealth/2.0f) && Constants.TimeForWave >0.5 && BloodScreenTimer.Toggle())

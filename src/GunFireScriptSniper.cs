@@ -183,9 +183,9 @@ public class GunFireScriptSniper : MonoBehaviour {
 
 						ZoomView.SetActive(false);
 
-                        // Random.Range with integers excludes the upper bound, so this gives only
-                        // 0 or 1.
-                        int RandomCameraShotCheckIndex = Random.Range(0, 2);
+                        // Random.Range with integers excludes the upper bound, so this picks one of
+                        // the three cameras: 0, 1 or 2.
+                        int RandomCameraShotCheckIndex = Random.Range(0, 3);
                             if (RandomCameraShotCheckIndex == 0)
                             {
                                 hit.collider.gameObject.GetComponentInParent<EnemySoldierTowers>().CivilFighterCamera.gameObject.SetActive(true);

@@ -87,9 +87,10 @@ public class MainMenuScript : MonoBehaviour {
 
     // Update is called once per frame
     void Update() {
-        // Once Play is pressed, the scene loads when the loading image's fill reaches 1. Nothing
-        // in this class changes the fill.
+        // Once Play is pressed, the loading image fills over a second and the scene loads when
+        // the fill reaches 1.
         if (isplaybuttonpressed) {
+            imageFill.GetComponent<Image>().fillAmount += Time.deltaTime;
             if (imageFill.GetComponent<Image>().fillAmount >= 1) {
                 StartCoroutine(WaitAndStartGame(0));
             }
