@@ -169,7 +169,7 @@ namespace UnityEngine {
 		public static int height = 480;
 	}
 
-	public enum KeyCode { None, Escape, Space, Return }
+	public enum KeyCode { None, Escape }
 
 	/// <summary>The start sets input for one frame; a mouse button pressed is released the frame after.</summary>
 	public static class Input {

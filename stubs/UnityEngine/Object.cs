@@ -54,7 +54,6 @@ namespace UnityEngine {
 			if (inScene) Enter();
 		}
 
-		public GameObject gameObject { get { return this; } }
 		public bool activeSelf { get { return active; } }
 		public bool activeInHierarchy { get { return active && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); } }
 		public Animation animation { get { return GetComponent<Animation>(); } }
@@ -183,7 +182,6 @@ namespace UnityEngine {
 				if (value != null) value.children.Add(this);
 			}
 		}
-		public int childCount { get { return children.Count; } }
 		public Transform GetChild(int index) { return children[index]; }
 
 		public Vector3 position {
