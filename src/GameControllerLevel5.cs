@@ -72,7 +72,7 @@ public class GameControllerLevel5 : MonoBehaviour {
 
 		// IsLevelCompleted is set before the coroutine starts so this branch runs only once even
 		// though Update keeps seeing the kill target met.
-		if(Constants.PlayerHealth > 0 && !Constants.IsLevelCompleted && NoOfEnemiesDestroyed ==  TargetNoOfLevelEnemies)
+		if(Constants.PlayerHealth > 0 && !Constants.IsLevelCompleted && NoOfEnemiesDestroyed >=  TargetNoOfLevelEnemies)
 		{
 			
 				Debug.Log("Inside level completion checker");
@@ -85,7 +85,7 @@ public class GameControllerLevel5 : MonoBehaviour {
 		}
 
 		//Player is dead
-		else if(Constants.PlayerHealth < 0 && !Constants.isGameOver)
+		else if(Constants.PlayerHealth <= 0 && !Constants.isGameOver)
 		{
 			Constants.isGameOver = true;			
 			GameOver();
@@ -103,8 +103,8 @@ public class GameControllerLevel5 : MonoBehaviour {
 		Constants.isGameOver     = false;
 		Constants.isGamePaused   = false;
 		Constants.IsLevelCompleted = false;
-		// The kill target is fixed at 25 here, and Update compares it for exact equality with the
-		// kill count.
+		// The kill target is fixed at 25 here; Update completes the level once the kill count
+		// reaches it.
 		TargetNoOfLevelEnemies =25;
 		NoOfEnemiesDestroyed =0;
 

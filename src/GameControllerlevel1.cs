@@ -86,7 +86,7 @@ public class GameControllerlevel1 : MonoBehaviour {
 		}
 		
 		// Completion also needs time left; at exactly zero time neither branch fires.
-		if(Constants.PlayerHealth > 0 && !Constants.IsLevelCompleted && Constants.NoOfEnemiesDestroyed ==  Constants.TargetNoOfLevelEnemies && Constants.targetTime>0)
+		if(Constants.PlayerHealth > 0 && !Constants.IsLevelCompleted && Constants.NoOfEnemiesDestroyed >=  Constants.TargetNoOfLevelEnemies && Constants.targetTime>0)
 		{
 			Debug.Log("Inside level completion checker");
 			Constants.IsLevelCompleted = true;
@@ -102,14 +102,14 @@ public class GameControllerlevel1 : MonoBehaviour {
 		}
 		
 		//Player is dead
-		else if(Constants.PlayerHealth < 0 || Constants.targetTime < 0 || Constants.EndPointCheck)
+		else if(Constants.PlayerHealth <= 0 || Constants.targetTime < 0 || Constants.EndPointCheck)
 		{
-			// Guard so GameOver and the Find calls run once; Find would return null on the next
-			// frame after PlayButtons is hidden.
+			// Guard so GameOver and the hiding run once. PlayButtons is reached through the gun,
+			// because Find returns null while the gun keeps it hidden after a shot.
 			if(!Constants.isGameOver)
 			{
 				Constants.isGameOver = true;
-				GameObject.Find("PlayButtons").SetActive(false);
+				GameObject.Find("SniperGun").GetComponent<GunFireScriptSniper>().playButtons.SetActive(false);
 				HealthBar.SetActive(false);
 				GameOver();
 			}

@@ -87,12 +87,13 @@ public class MainMenuScript : MonoBehaviour {
 
     // Update is called once per frame
     void Update() {
-        // Once Play is pressed, the loading image fills over a second and the scene loads when
-        // the fill reaches 1.
+        // Once Play is pressed, the loading image fills over a second and the scene load starts
+        // once when the fill reaches 1.
         if (isplaybuttonpressed) {
             imageFill.GetComponent<Image>().fillAmount += Time.deltaTime;
             if (imageFill.GetComponent<Image>().fillAmount >= 1) {
                 StartCoroutine(WaitAndStartGame(0));
+                isplaybuttonpressed = false;
             }
         }
 

@@ -198,7 +198,7 @@ public class GameTests {
 	}
 
 	[Fact]
-	public void Completion_needs_every_kill_and_health_above_0_which_alone_does_not_end_the_game() {
+	public void Completion_needs_every_kill_and_health_above_0_and_health_at_0_ends_the_game() {
 		Start("level 1");
 		Constants.NoOfEnemiesDestroyed = 1;
 		Run("wait 0.1");
@@ -206,8 +206,11 @@ public class GameTests {
 		Constants.NoOfEnemiesDestroyed = 2;
 		Constants.PlayerHealth = 0;
 		Run("wait 0.1");
-		Assert.False(Constants.IsLevelCompleted || Constants.isGameOver);
-		Constants.PlayerHealth = 10;
+		Assert.False(Constants.IsLevelCompleted);
+		Assert.True(Obj("GameOverLayer").activeSelf);
+		// Two kills in one frame from one below the target.
+		Start("level 1");
+		Constants.NoOfEnemiesDestroyed = 3;
 		Run("wait 0.1");
 		Assert.True(Constants.IsLevelCompleted);
 	}
@@ -234,6 +237,10 @@ public class GameTests {
 		Assert.Equal(0, Get<Renderer>("onScreenBlood").material.color.a);
 		Assert.False(Constants.isGameOver);
 		Run("wait 0.3");
+		Assert.True(Obj("GameOverLayer").activeSelf);
+		// Shot down while the gun keeps the buttons hidden after a head shot.
+		Start("level 7");
+		Run("wait 1.1", "fire", "wait 14");
 		Assert.True(Obj("GameOverLayer").activeSelf);
 	}
 
@@ -296,8 +303,9 @@ public class GameTests {
 		Constants.PlayerHealth = Constants.playerTotalHealth;
 		Run("wait 0.1");
 		Assert.Equal(1, Obj("HealthBar").transform.localScale.x);
-		Constants.PlayerHealth = 5;
+		Constants.PlayerHealth = 10;
 		Run("wait 2");
+		Assert.Equal(0, Constants.PlayerHealth);
 		Assert.True(Obj("GameOverLayer").activeSelf);
 		Assert.True(Obj("HealthBar").activeSelf);
 		Run("tap PauseButton", "tap ResumeButton", "wait 2.2");
@@ -322,6 +330,8 @@ public class GameTests {
 		Run("wait 0.5");
 		Assert.Equal("24/25", Get<TextMesh>("KillsText").text);
 		Assert.False(Constants.IsLevelCompleted);
+		// Two kills in one frame pass the target.
+		EventBroadcaster.EnemySoldierDestroyed();
 		EventBroadcaster.EnemySoldierDestroyed();
 		Run("wait 0.5");
 		Assert.Equal(6, PlayerPrefs.GetInt(Constants.PLAYER_PREF_LEVELS_UNLOCKED));
