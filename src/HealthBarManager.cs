@@ -8,7 +8,7 @@ public class HealthBarManager : MonoBehaviour {
 	private Renderer renderer;
 
 	public GameObject HealthBar;
-	ENEMY_TYPE eneyTYpe;
+	ENEMY_TYPE enemyType;
 
 	void Start () {
 		renderer = gameObject.GetComponent<Renderer>();
@@ -46,7 +46,7 @@ public class HealthBarManager : MonoBehaviour {
 	private void ManageHealthBarSoldierBullet()
 	{
 
-		eneyTYpe = ENEMY_TYPE.ENEMY_SOLDIER;
+		enemyType = ENEMY_TYPE.ENEMY_SOLDIER;
 		ManageHealthBar();
 	}
 	
@@ -56,15 +56,15 @@ public class HealthBarManager : MonoBehaviour {
 	public void ManageHealthBar()
 	{
 
-		float newWidht = 0.0f;
+		float newWidth = 0.0f;
 			// For example a hit factor of 10 with total health 100 gives 0.1, one tenth of a
 			// full-width bar. Both are divided as stored, so integer fields would truncate this to
 			// 0.
-			newWidht = (Constants.SoldierBulletHitPlayerHealthFactor / Constants.playerTotalHealth);
+			newWidth = (Constants.SoldierBulletHitPlayerHealthFactor / Constants.playerTotalHealth);
 		
-		Debug.Log ("value of new width is" + newWidht);
+		Debug.Log ("value of new width is" + newWidth);
 		if (!Constants.isGameOver) {
-			HealthBar.transform.localScale += new Vector3 (-newWidht, 0, 0);
+			HealthBar.transform.localScale += new Vector3 (-newWidth, 0, 0);
 
 		} else {
 			// Once the game is over the bar is hidden instead of shrunk further.
