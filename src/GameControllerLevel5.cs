@@ -207,10 +207,8 @@ public class GameControllerLevel5 : MonoBehaviour {
 
 	public void StartNewWaveAnimation()
 	{
-		GameObject goS = GameObject.Find("LevelCompleteLayer");
-		
 		// Slides the layer down 6 units after 1.2s, then StopGame freezes time.
-		iTween.MoveBy(goS, iTween.Hash
+		iTween.MoveBy(GameObject.Find("LevelCompleteLayer"), iTween.Hash
 		              ("y", -6f,
 		 "easeType", "easeInOutExpo",
 		 "loopType", "none",

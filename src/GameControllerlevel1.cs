@@ -319,9 +319,7 @@ public class GameControllerlevel1 : MonoBehaviour {
 	
 	public void StartNewWaveAnimation()
 	{
-		GameObject goS = GameObject.Find("LevelCompleteLayer");
-		
-		iTween.MoveBy(goS, iTween.Hash
+		iTween.MoveBy(GameObject.Find("LevelCompleteLayer"), iTween.Hash
 		              ("y", -6f,
 		 "easeType", "easeInOutExpo",
 		 "loopType", "none",

@@ -94,9 +94,7 @@ public class Timer : MonoBehaviour
 
 		seconds = (Time.timeSinceLevelLoad - start)-paused_seconds;	// Seconds has passed since creation.
 
-		int val = (int)seconds; // In seconds.
-
-		return val;
+		return (int)seconds; // In seconds.
 	}
 
 	public float GetElapsedSeconds(){	// Return the float value of the seconds count.
