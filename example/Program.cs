@@ -7,8 +7,8 @@ using System.Reflection;
 using UnityEngine;
 
 /// <summary>
-/// The start plays the engine's part: it registers the scenes, loads the main menu, then answers
-/// one command a line from standard input, or from the file named as its argument.
+/// This console program plays the engine's part: it registers the scenes, loads the main menu,
+/// then answers one command a line from standard input, or from the file named as its argument.
 /// </summary>
 public static class Program {
 

@@ -7,8 +7,8 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>
-/// Each test drives the game as the start does: it loads a scene through the start's builders,
-/// types the player's commands and asserts on what the job leaves behind.
+/// Each test drives the game as the console program does: it loads a scene through its builders,
+/// types the player's commands and asserts on what they leave behind.
 /// </summary>
 public class GameTests {
 

@@ -212,7 +212,7 @@ namespace UnityEngine {
 		public static void SetInt(string key, int value) { values[key] = value; }
 	}
 
-	/// <summary>URLs opened and a quit are logged and remembered for the start to show.</summary>
+	/// <summary>URLs opened and a quit are logged and remembered for the console program to show.</summary>
 	public static class Application {
 		public static List<string> openedURLs = new List<string>();
 		public static bool quitRequested;

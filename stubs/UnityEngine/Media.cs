@@ -45,7 +45,7 @@ namespace UnityEngine {
 		public string text;
 	}
 
-	/// <summary>Labels and buttons drawn this frame go to Engine.gui; a button is true in the frame the start clicks its text.</summary>
+	/// <summary>Labels and buttons drawn this frame go to Engine.gui; a button is true in the frame the console program clicks its text.</summary>
 	public static class GUILayout {
 		public static void Label(string text) { Engine.gui.Add(text); }
 		public static bool Button(string text) {
