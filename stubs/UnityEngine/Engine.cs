@@ -9,7 +9,8 @@ using System.Reflection;
 namespace UnityEngine {
 	/// <summary>
 	/// Runs what the engine runs each frame: Start once, Update, OnGUI, then coroutines and timed
-	/// calls, then a pending scene load. The start registers the scenes and steps the frames.
+	/// calls, then a pending scene load. The console program registers the scenes and
+	/// steps the frames.
 	/// </summary>
 	public static class Engine {
 		public static List<GameObject> objects = new List<GameObject>();
@@ -171,7 +172,7 @@ namespace UnityEngine {
 
 	public enum KeyCode { None, Escape }
 
-	/// <summary>The start sets input for one frame; a mouse button pressed is released the frame after.</summary>
+	/// <summary>The console program sets input for one frame; a mouse button pressed is released the frame after.</summary>
 	public static class Input {
 		public static Vector3 mousePosition;
 		public static bool mouseDown, mouseUp;
